@@ -72,7 +72,7 @@ public static class Player
         return Describe();
     }
 
-    // What physics tells one side of a hit: the other object, its collider and the speed.
+    // What physics tells one side of a hit.
     static Collision2D Touch(GameObject other, float speed)
     {
         return new Collision2D { gameObject = other, collider = other.GetComponent<Collider2D>(), relativeVelocity = new Vector2(speed, 0) };

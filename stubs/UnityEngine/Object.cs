@@ -46,7 +46,7 @@ namespace UnityEngine
             {
                 Component clone = (Component)component.MemberwiseClone();
                 clone.gameObject = copy;
-                foreach (FieldInfo field in clone.GetType().GetFields())
+                foreach (FieldInfo field in clone.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
                 {
                     if (field.GetValue(clone) == original)
                     {
