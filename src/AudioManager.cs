@@ -10,12 +10,13 @@ public class AudioManager : MonoBehaviour
     void Awake()
     {
         // Only the first instance is kept across scene loads; a later duplicate destroys its own
-        // object.
+        // object and stops.
         if(instance == null)
         {
             instance = this;
         } else if (instance != this) {
             Destroy(gameObject);
+            return;
         }
 
         DontDestroyOnLoad(gameObject);

@@ -253,7 +253,6 @@ public class UI_Controller : MonoBehaviour
         // AppearWin starts once per win.
         if(Enemy.EnemiesAlive == 0)
         {
-            Enemy.counter = 3;
             Enemy.EnemiesAlive = 3;
             StartCoroutine(AppearWin());
         }

@@ -168,10 +168,8 @@ public class JobTests
     [Fact]
     public void LastShotAfterEveryEnemyIsDeadDoesNotLose()
     {
-        Run("click PlayGame");
+        Run("click PlayGame", "drag 1 0", "release", "hit Ball1 Enemy1 0", "hit Ball1 Enemy2 0", "hit Ball1 Enemy3 0", "wait 2.2");
         Shoot();
-        Shoot();
-        Run("hit Ball1 Enemy1 0", "hit Ball1 Enemy2 0", "hit Ball1 Enemy3 0");
         Shoot();
         Run("wait 3.5");
         Assert.False(Shown("LosePanel") || Ball.lives);
