@@ -16,7 +16,7 @@ public class Ball : MonoBehaviour
 
     bool isPressed = false;
 
-    public static bool lives;
+    public static bool outOfBalls;
 
     private void Start()
     {
@@ -72,7 +72,7 @@ public class Ball : MonoBehaviour
         yield return new WaitForSeconds(2f);
 
         // Every shot lowers Enemy.counter after 2 seconds; when the last ball brings it to 0,
-        // lives tells UI_Controller to show the lose panel.
+        // outOfBalls tells UI_Controller to show the lose panel.
         if (nextBall != null)
         {
             nextBall.SetActive(true);
@@ -84,7 +84,7 @@ public class Ball : MonoBehaviour
 
             if(Enemy.counter == 0)
             {
-                lives = true;
+                outOfBalls = true;
             }
         }
     }

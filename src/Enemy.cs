@@ -42,7 +42,7 @@ public class Enemy : MonoBehaviour
         {
             star_2.enabled = true;
 
-            // Raising counter stops the last ball's decrement from reaching 0, so lives is not
+            // Raising counter stops the last ball's decrement from reaching 0, so outOfBalls is not
             // set.
             counter ++;
         }

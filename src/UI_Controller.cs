@@ -241,11 +241,11 @@ public class UI_Controller : MonoBehaviour
 
     public void Game()
     {
-        // Lose needs an enemy left and lives set; clearing lives at once starts AppearLose only
+        // Lose needs an enemy left and outOfBalls set; clearing it at once starts AppearLose only
         // once.
-        if(Enemy.EnemiesAlive > 0 && Ball.lives == true)
+        if(Enemy.EnemiesAlive > 0 && Ball.outOfBalls == true)
         {
-            Ball.lives = false;
+            Ball.outOfBalls = false;
             StartCoroutine(AppearLose());
         }
 

@@ -21,7 +21,7 @@ public class JobTests
         AudioManager.instance = null;
         Enemy.counter = 3;
         Enemy.EnemiesAlive = 3;
-        Ball.lives = false;
+        Ball.outOfBalls = false;
         Application.quitRequested = false;
         Player.Start();
     }
@@ -172,7 +172,7 @@ public class JobTests
         Shoot();
         Shoot();
         Run("wait 3.5");
-        Assert.False(Shown("LosePanel") || Ball.lives);
+        Assert.False(Shown("LosePanel") || Ball.outOfBalls);
     }
 
     [Fact]
