@@ -8,10 +8,10 @@ using Object = UnityEngine.Object;
 // The scripts and the engine stand-in keep static state: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job, driven as the example drives the game: its scene builders and typed commands.
-public class JobTests
+// Tests drive the game as the example does: its scene builders and typed commands.
+public class GameTests
 {
-    public JobTests()
+    public GameTests()
     {
         // Each test starts the program afresh, without the AudioManager an earlier test kept.
         if (AudioManager.instance != null)
